@@ -1,0 +1,7 @@
+namespace NorbeRio
+{
+    public class StoreInformationRequest
+    {
+        public string UserId { get; set; }
+    }
+}

@@ -1,0 +1,18 @@
+using Newtonsoft.Json;
+using System.Web;
+using System.Web.Mvc;
+using System.Web.Routing;
+
+namespace NorbeRio.WebUI
+{
+    public class MvcApplication : System.Web.HttpApplication
+    {
+        protected void Application_Start()
+        {
+            AreaRegistration.RegisterAllAreas();
+            RouteConfig.RegisterRoutes(RouteTable.Routes);
+
+            DocumentDB.CreateDocumentClient();
+        }
+    }
+}
