@@ -1,0 +1,1 @@
+<%@ Application Inherits="NorbeRio.WebUI.MvcApplication" Language="C#" %>
