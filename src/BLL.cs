@@ -12,6 +12,8 @@ namespace NorbeRio
     /// </summary>
     public class BLL
     {
+        private const string SortableFormat = "yyyy-MM-ddTHH:mm:ss";
+
         /// <summary>
         /// Gets the Order Search Details
         /// </summary>
@@ -24,6 +26,7 @@ namespace NorbeRio
             string Result = string.Empty;
             try
             {
+                PrepareDateFrames(orderSearchRequest.SelectDate, orderSearchRequest);
                 dataAccessLayer = new DAL();
                 Result = dataAccessLayer.GetOrderSearchDetails(orderSearchRequest);
 
@@ -50,7 +53,7 @@ namespace NorbeRio
             return OrderSearchResultsdata;
         }
 
-        public void PrepareDateFrames(string SelectedDateOption)
+        public void PrepareDateFrames(string SelectedDateOption, OrderSearchRequest orderSearchRequest)
         {
             DateTime currentTime = DateTime.Now;
 
@@ -58,21 +61,27 @@ namespace NorbeRio
             {
                 DateTime startOfMonth = new DateTime(currentTime.Year, currentTime.Month, 1);
                 DateTime endOfMonth = startOfMonth.AddMonths(1).AddSeconds(-1);
+                orderSearchRequest.StartDate = startOfMonth.ToString(SortableFormat);
+                orderSearchRequest.EndDate = endOfMonth.ToString(SortableFormat);
             }
-            if (SelectedDateOption == "Current Month")
+            if (SelectedDateOption == "Previous Month")
             {
                 DateTime startOfCurrentMonth = new DateTime(currentTime.Year, currentTime.Month, 1);
                 DateTime startOfPrevMonth = startOfCurrentMonth.AddMonths(-1);
                 DateTime endOfPrevMonth = startOfPrevMonth.AddMonths(1).AddSeconds(-1);
+                orderSearchRequest.StartDate = startOfPrevMonth.ToString(SortableFormat);
+                orderSearchRequest.EndDate = endOfPrevMonth.ToString(SortableFormat);
             }
-            if (SelectedDateOption == "Current Month")
+            if (SelectedDateOption == "Current Week")
             {
                 DayOfWeek desiredStartOfWeek = DayOfWeek.Monday;
 
-                int difference = desiredStartOfWeek - currentTime.DayOfWeek;
+                int difference = (desiredStartOfWeek - currentTime.DayOfWeek - 7) % 7;
 
-                DateTime startOfWeek = currentTime.AddDays(difference);
+                DateTime startOfWeek = currentTime.Date.AddDays(difference);
                 DateTime endOfWeek = startOfWeek.AddDays(7).AddSeconds(-1);
+                orderSearchRequest.StartDate = startOfWeek.ToString(SortableFormat);
+                orderSearchRequest.EndDate = endOfWeek.ToString(SortableFormat);
             }
 
 

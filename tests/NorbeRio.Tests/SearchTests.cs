@@ -1,0 +1,98 @@
+using System;
+using System.IO;
+using Xunit;
+
+namespace NorbeRio.Tests
+{
+    [Collection("site")]
+    public class SearchTests
+    {
+        private readonly SiteFixture site;
+
+        public SearchTests(SiteFixture site)
+        {
+            this.site = site;
+        }
+
+        private string Search(params string[] form)
+        {
+            return SiteFixture.Post(site.NewBrowser(), "Home/GetSearchResults", form);
+        }
+
+        [Fact]
+        public void OrderNumberFindsThatOrderWithItsTimesFormatted()
+        {
+            var orders = Search("UserDetailSearchCategory", "Order Number", "UserDetailSearchData", " A1003 ");
+            Assert.StartsWith("[{", orders);
+            Assert.Contains("\"Name\":\"Carlos Garcia\",\"AppOrderNumber\":\"A1003\",\"StoreId\":1001,"
+                + "\"DateTimeOfOrder\":\"11-05-2026 06:05 PM\",\"OrderPickUpTime\":\"11-05-2026 06:30 PM\"", orders);
+            Assert.DoesNotContain("A1001", orders);
+        }
+
+        [Fact]
+        public void LastNameMatchesWhateverTheCase()
+        {
+            var orders = Search("UserDetailSearchCategory", "Last Name", "UserDetailSearchData", "SMITH");
+            Assert.Contains("\"Name\":\"John Smith\"", orders);
+            Assert.Contains("\"Name\":\"Mary smith\"", orders);
+        }
+
+        [Fact]
+        public void StoreDatesAndPresetsNarrowTheSearch()
+        {
+            string[] smith = { "UserDetailSearchCategory", "Last Name", "UserDetailSearchData", "smith" };
+            var inStore = Search(smith[0], smith[1], smith[2], smith[3], "SelectedStore", "1002 - Riverside");
+            Assert.Contains("A1002", inStore);
+            Assert.DoesNotContain("A1001", inStore);
+
+            var toTheDay = Search(smith[0], smith[1], smith[2], smith[3], "StartDate", "2026-11-03", "EndDate", "2026-11-05");
+            Assert.Contains("A1002", toTheDay);
+            Assert.DoesNotContain("A1001", toTheDay);
+
+            Assert.Equal("[]", Search(smith[0], smith[1], smith[2], smith[3], "SelectDate", "Current Month"));
+        }
+
+        [Fact]
+        public void EmptySearchDataGivesAnEmptyAnswer()
+        {
+            Assert.Equal("", Search("UserDetailSearchCategory", "Phone Number", "UserDetailSearchData", ""));
+        }
+
+        [Fact]
+        public void FailedSearchIsLogged()
+        {
+            var log = Path.Combine(SiteFixture.Root, "src", "NorbeRio.log");
+            var before = File.Exists(log) ? File.ReadAllText(log).Length : 0;
+
+            Assert.Equal("", Search("UserDetailSearchCategory", "Order Number", "UserDetailSearchData", ""));
+
+            var entry = File.ReadAllText(log).Substring(before);
+            Assert.Contains("Error [General]", entry);
+            Assert.Contains("Class: BLL, MethodName: GetOrderSearchDetails", entry);
+        }
+
+        [Fact]
+        public void DatePresetsSetTheirFrames()
+        {
+            var now = DateTime.Now;
+            var month = new DateTime(now.Year, now.Month, 1);
+            AssertFrame("Current Month", month, month.AddMonths(1));
+            AssertFrame("Previous Month", month.AddMonths(-1), month);
+            var monday = now.Date.AddDays(-(((int)now.DayOfWeek + 6) % 7));
+            AssertFrame("Current Week", monday, monday.AddDays(7));
+
+            var posted = new OrderSearchRequest { StartDate = "2026-11-01", EndDate = "2026-11-30" };
+            new BLL().PrepareDateFrames("", posted);
+            Assert.Equal("2026-11-01", posted.StartDate);
+            Assert.Equal("2026-11-30", posted.EndDate);
+        }
+
+        private static void AssertFrame(string preset, DateTime start, DateTime next)
+        {
+            var request = new OrderSearchRequest();
+            new BLL().PrepareDateFrames(preset, request);
+            Assert.Equal(start.ToString("yyyy-MM-ddTHH:mm:ss"), request.StartDate);
+            Assert.Equal(next.AddSeconds(-1).ToString("yyyy-MM-ddTHH:mm:ss"), request.EndDate);
+        }
+    }
+}
