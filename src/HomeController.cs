@@ -21,7 +21,7 @@ namespace NorbeRio
             try
             {
                 LanguageHelper languageHelper = new LanguageHelper();
-                var languageName = "en";
+                var languageName = (string)Session["language"] ?? "en";
                 languageHelper.SetLanguage(languageName);
             }
             catch (Exception ex)
@@ -43,6 +43,7 @@ namespace NorbeRio
             {
                 LanguageHelper languageHelper = new LanguageHelper();
                 languageHelper.SetLanguage(language);
+                Session["language"] = language;
             }
             catch (Exception ex)
             {
