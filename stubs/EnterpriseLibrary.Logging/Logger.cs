@@ -21,7 +21,6 @@ namespace Microsoft.Practices.EnterpriseLibrary.Logging
         {
             Trace.WriteLine(string.Format("{0:yyyy-MM-dd HH:mm:ss} {1} [{2}] {3}{4}{5}", DateTime.Now, log.Severity,
                 string.Join(", ", log.Categories), log.Title, Environment.NewLine, log.Message));
-            Trace.Flush();
         }
     }
 }
