@@ -74,7 +74,7 @@ function handle(req, body) {
       return [400, { code: "BadRequest", message: String(e) }];
     }
   }
-  return [200, kind === "colls" ? { id: item.id, _rid: item._rid, _self: item._self } : plain(item)];
+  return [200, plain(item)];
 }
 
 http.createServer((req, res) => {

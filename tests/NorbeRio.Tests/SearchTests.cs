@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using Xunit;
 
 namespace NorbeRio.Tests
@@ -14,15 +15,16 @@ namespace NorbeRio.Tests
             this.site = site;
         }
 
-        private string Search(params string[] form)
+        private string Search(string category, string data, params string[] narrowing)
         {
-            return SiteFixture.Post(site.NewBrowser(), "Home/GetSearchResults", form);
+            var form = new[] { "UserDetailSearchCategory", category, "UserDetailSearchData", data };
+            return SiteFixture.Post(site.NewBrowser(), "Home/GetSearchResults", form.Concat(narrowing).ToArray());
         }
 
         [Fact]
         public void OrderNumberFindsThatOrderWithItsTimesFormatted()
         {
-            var orders = Search("UserDetailSearchCategory", "Order Number", "UserDetailSearchData", " A1003 ");
+            var orders = Search("Order Number", " A1003 ");
             Assert.StartsWith("[{", orders);
             Assert.Contains("\"Name\":\"Carlos Garcia\",\"AppOrderNumber\":\"A1003\",\"StoreId\":1001,"
                 + "\"DateTimeOfOrder\":\"11-05-2026 06:05 PM\",\"OrderPickUpTime\":\"11-05-2026 06:30 PM\"", orders);
@@ -32,7 +34,7 @@ namespace NorbeRio.Tests
         [Fact]
         public void LastNameMatchesWhateverTheCase()
         {
-            var orders = Search("UserDetailSearchCategory", "Last Name", "UserDetailSearchData", "SMITH");
+            var orders = Search("Last Name", "SMITH");
             Assert.Contains("\"Name\":\"John Smith\"", orders);
             Assert.Contains("\"Name\":\"Mary smith\"", orders);
         }
@@ -40,22 +42,22 @@ namespace NorbeRio.Tests
         [Fact]
         public void StoreDatesAndPresetsNarrowTheSearch()
         {
-            string[] smith = { "UserDetailSearchCategory", "Last Name", "UserDetailSearchData", "smith" };
-            var inStore = Search(smith[0], smith[1], smith[2], smith[3], "SelectedStore", "1002 - Riverside");
+            string[] smith = { "UserDetailSearchCategory", "Last Name", "smith" };
+            var inStore = Search("Last Name", "smith", "SelectedStore", "1002 - Riverside");
             Assert.Contains("A1002", inStore);
             Assert.DoesNotContain("A1001", inStore);
 
-            var toTheDay = Search(smith[0], smith[1], smith[2], smith[3], "StartDate", "2026-11-03", "EndDate", "2026-11-05");
+            var toTheDay = Search("Last Name", "smith", "StartDate", "2026-11-03", "EndDate", "2026-11-05");
             Assert.Contains("A1002", toTheDay);
             Assert.DoesNotContain("A1001", toTheDay);
 
-            Assert.Equal("[]", Search(smith[0], smith[1], smith[2], smith[3], "SelectDate", "Current Month"));
+            Assert.Equal("[]", Search("Last Name", "smith", "SelectDate", "Current Month"));
         }
 
         [Fact]
         public void EmptySearchDataGivesAnEmptyAnswer()
         {
-            Assert.Equal("", Search("UserDetailSearchCategory", "Phone Number", "UserDetailSearchData", ""));
+            Assert.Equal("", Search("Phone Number", ""));
         }
 
         [Fact]
@@ -64,7 +66,7 @@ namespace NorbeRio.Tests
             var log = Path.Combine(SiteFixture.Root, "src", "NorbeRio.log");
             var before = File.Exists(log) ? File.ReadAllText(log).Length : 0;
 
-            Assert.Equal("", Search("UserDetailSearchCategory", "Order Number", "UserDetailSearchData", ""));
+            Assert.Equal("", Search("Order Number", ""));
 
             var entry = File.ReadAllText(log).Substring(before);
             Assert.Contains("Error [General]", entry);
