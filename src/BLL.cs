@@ -36,11 +36,11 @@ namespace NorbeRio
                     for (int i = 0; i < OrderSearchResultsdata.Count; i++)
                     {
                         DateTime dateValue;
-                        DateTime.TryParse(OrderSearchResultsdata.ElementAt(i).DateTimeOfOrder, out dateValue);
-                        OrderSearchResultsdata.ElementAt(i).DateTimeOfOrder = dateValue.ToString("MM-dd-yyyy hh:mm tt");
+                        if (DateTime.TryParse(OrderSearchResultsdata.ElementAt(i).DateTimeOfOrder, out dateValue))
+                            OrderSearchResultsdata.ElementAt(i).DateTimeOfOrder = dateValue.ToString("MM-dd-yyyy hh:mm tt");
 
-                        DateTime.TryParse(OrderSearchResultsdata.ElementAt(i).OrderPickUpTime, out dateValue);
-                        OrderSearchResultsdata.ElementAt(i).OrderPickUpTime = dateValue.ToString("MM-dd-yyyy hh:mm tt");
+                        if (DateTime.TryParse(OrderSearchResultsdata.ElementAt(i).OrderPickUpTime, out dateValue))
+                            OrderSearchResultsdata.ElementAt(i).OrderPickUpTime = dateValue.ToString("MM-dd-yyyy hh:mm tt");
                     }
                 }
             }

@@ -20,10 +20,10 @@ namespace NorbeRio
         {
             string Result = null;
             string PhoneNumber = orderSearchRequest.UserDetailSearchCategory == "Phone Number" ? orderSearchRequest.UserDetailSearchData : "NULL";
-            string OrderNumber = orderSearchRequest.UserDetailSearchCategory == "Order Number" ? orderSearchRequest.UserDetailSearchData.Trim() : "NULL";
+            string OrderNumber = orderSearchRequest.UserDetailSearchCategory == "Order Number" ? orderSearchRequest.UserDetailSearchData?.Trim() : "NULL";
             string EmailId = orderSearchRequest.UserDetailSearchCategory == "EmailId" ? orderSearchRequest.UserDetailSearchData : "NULL";
-            string FirstName = orderSearchRequest.UserDetailSearchCategory == "First Name" ? orderSearchRequest.UserDetailSearchData.ToLower().Trim() : "NULL";
-            string LastName = orderSearchRequest.UserDetailSearchCategory == "Last Name" ? orderSearchRequest.UserDetailSearchData.ToLower().Trim() : "NULL";
+            string FirstName = orderSearchRequest.UserDetailSearchCategory == "First Name" ? orderSearchRequest.UserDetailSearchData?.ToLower().Trim() : "NULL";
+            string LastName = orderSearchRequest.UserDetailSearchCategory == "Last Name" ? orderSearchRequest.UserDetailSearchData?.ToLower().Trim() : "NULL";
             var StoreNumber = orderSearchRequest.UserDetailSearchCategory == "Store Number" ? orderSearchRequest.UserDetailSearchData : "NULL";
 
             orderSearchRequest.OrderNumber = OrderNumber;

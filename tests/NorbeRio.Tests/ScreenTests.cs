@@ -1,3 +1,4 @@
+using System.IO;
 using System.Net;
 using Xunit;
 
@@ -48,6 +49,27 @@ namespace NorbeRio.Tests
             var stores = SiteFixture.Post(site.NewBrowser(), "Home/GetStores");
             Assert.Equal("[{\"StoreInformation\":\"1001 - Downtown\"},{\"StoreInformation\":\"1002 - Riverside\"},"
                 + "{\"StoreInformation\":\"1003 - Airport Road\"}]", stores);
+        }
+
+        [Fact]
+        public void MissingStoresFileIsLogged()
+        {
+            var file = Path.Combine(SiteFixture.Root, "src", "Json", "StoresInformation.json");
+            var log = Path.Combine(SiteFixture.Root, "src", "NorbeRio.log");
+            var before = File.Exists(log) ? File.ReadAllText(log).Length : 0;
+            File.Move(file, file + ".moved");
+            try
+            {
+                Assert.Equal("", SiteFixture.Post(site.NewBrowser(), "Home/GetStores"));
+            }
+            finally
+            {
+                File.Move(file + ".moved", file);
+            }
+
+            var entry = File.ReadAllText(log).Substring(before);
+            Assert.Contains("Error [General]", entry);
+            Assert.Contains("StoresInformation.json", entry);
         }
     }
 }

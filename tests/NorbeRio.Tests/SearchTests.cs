@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using Xunit;
 
@@ -58,19 +57,6 @@ namespace NorbeRio.Tests
         public void EmptySearchDataGivesAnEmptyAnswer()
         {
             Assert.Equal("", Search("Phone Number", ""));
-        }
-
-        [Fact]
-        public void FailedSearchIsLogged()
-        {
-            var log = Path.Combine(SiteFixture.Root, "src", "NorbeRio.log");
-            var before = File.Exists(log) ? File.ReadAllText(log).Length : 0;
-
-            Assert.Equal("", Search("Order Number", ""));
-
-            var entry = File.ReadAllText(log).Substring(before);
-            Assert.Contains("Error [General]", entry);
-            Assert.Contains("Class: BLL, MethodName: GetOrderSearchDetails", entry);
         }
 
         [Fact]
