@@ -41,7 +41,6 @@ namespace NorbeRio.Tests
         [Fact]
         public void StoreDatesAndPresetsNarrowTheSearch()
         {
-            string[] smith = { "UserDetailSearchCategory", "Last Name", "smith" };
             var inStore = Search("Last Name", "smith", "SelectedStore", "1002 - Riverside");
             Assert.Contains("A1002", inStore);
             Assert.DoesNotContain("A1001", inStore);
