@@ -24,9 +24,8 @@ namespace NorbeRio
                 logEntry.Message = formattedLog;
                 Logger.Write(logEntry);
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                string s = ex.Message;
             }
             return formattedLog;
         }
@@ -67,7 +66,6 @@ namespace NorbeRio
             else
             {
                 StringBuilder stringBuilder = new StringBuilder();
-                string StackTrace = exception.StackTrace;
                 stringBuilder.Append("Exception Message:" + Environment.NewLine);
                 stringBuilder.Append("~~~~~~~~~~~~~~~~~~~~~~~~~" + Environment.NewLine);
                 stringBuilder.Append(source + Environment.NewLine + Environment.NewLine);
@@ -76,7 +74,7 @@ namespace NorbeRio
                 stringBuilder.Append(exception.Source + Environment.NewLine + Environment.NewLine);
                 stringBuilder.Append("Stack Trace:" + Environment.NewLine);
                 stringBuilder.Append("~~~~~~~~~~~~~~~~~~~~~~~~~" + Environment.NewLine);
-                stringBuilder.Append(StackTrace + Environment.NewLine + Environment.NewLine);
+                stringBuilder.Append(exception.StackTrace + Environment.NewLine + Environment.NewLine);
                 formattedMessage = stringBuilder.ToString();
             }
 
