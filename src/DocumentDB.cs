@@ -25,11 +25,9 @@ namespace NorbeRio
                 using (var client = new DocumentClient(new Uri(EndpointUrl), AuthorizationKey, new ConnectionPolicy { EnableEndpointDiscovery = false }))
                 {
                     var database = client.CreateDatabaseQuery().Where(db => db.Id == ConfigurationManager.AppSettings["DocumentDB"]).ToArray().FirstOrDefault();
-                    DocumentCollection collection = new DocumentCollection { Id = ConfigurationManager.AppSettings["OrderCollection"] };
-                    collection = client.CreateDocumentCollectionQuery(database.SelfLink).Where(c => c.Id == ConfigurationManager.AppSettings["OrderCollection"]).AsEnumerable().Single();
+                    DocumentCollection collection = client.CreateDocumentCollectionQuery(database.SelfLink).Where(c => c.Id == ConfigurationManager.AppSettings["OrderCollection"]).AsEnumerable().Single();
 
-                    List<FileData> fileDataList = new List<FileData>();
-                    fileDataList = PrepareFileData(Path.Combine(HttpRuntime.AppDomainAppPath, "DocumentDBScripts/UDFs"));
+                    List<FileData> fileDataList = PrepareFileData(Path.Combine(HttpRuntime.AppDomainAppPath, "DocumentDBScripts/UDFs"));
                     await CreateOrReplaceUdfs(client, collection, fileDataList);
 
                     fileDataList = PrepareFileData(Path.Combine(HttpRuntime.AppDomainAppPath, "DocumentDBScripts/StoreProcedures"));
